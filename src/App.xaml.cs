@@ -1,0 +1,8 @@
+namespace QuickPlate;
+
+/// <summary>
+/// App.xaml 的交互逻辑
+/// </summary>
+public partial class App : System.Windows.Application
+{
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Text;
+using Stylet;
+
+namespace QuickPlate.Pages;
+
+public class ShellViewModel : Screen
+{
+    protected Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+
+    private string ys1;
+
+    private string ys2;
+
+    private string ys3;
+
+    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    private string _carPlateNo = string.Empty;
+
+    public string Ys1
+    {
+        get
+        {
+            return ys1;
+        }
+        set
+        {
+            if (string.Equals(ys1, value, StringComparison.Ordinal))
+            {
+                return;
+            }
+
+            ys1 = value;
+            OnPropertyChanged("Ys1");
+            // The indexer returns null when the config file has no "ys1" entry, so this line then
+            // throws.
+            config.AppSettings.Settings["ys1"].Value = value;
+            // Modified mode writes only changed entries. RefreshSection makes later
+            // ConfigurationManager reads see the saved value.
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+    }
+
+    public string Ys2
+    {
+        get
+        {
+            return ys2;
+        }
+        set
+        {
+            if (string.Equals(ys2, value, StringComparison.Ordinal))
+            {
+                return;
+            }
+
+            ys2 = value;
+            OnPropertyChanged("Ys2");
+            config.AppSettings.Settings["ys2"].Value = value;
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+    }
+
+    public string Ys3
+    {
+        get
+        {
+            return ys3;
+        }
+        set
+        {
+            if (string.Equals(ys3, value, StringComparison.Ordinal))
+            {
+                return;
+            }
+
+            ys3 = value;
+            OnPropertyChanged("Ys3");
+            config.AppSettings.Settings["ys3"].Value = value;
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+    }
+
+    /// <summary>
+    /// Loading goes through the setters, so each preset that differs from the unset field is
+    /// written back to the config file.
+    /// </summary>
+    public ShellViewModel()
+    {
+        // Keys differ in case from the "ys1" used when saving. The appSettings lookup ignores
+        // case, so both reach the same entry.
+        Ys1 = ConfigurationManager.AppSettings["Ys1"];
+        Ys2 = ConfigurationManager.AppSettings["Ys2"];
+        Ys3 = ConfigurationManager.AppSettings["Ys3"];
+    }
+
+    public void InputPlateNo(string key)
+    {
+        // Preset buttons pass their bound text, so a preset is appended to the plate rather than
+        // replacing it.
+        CarPlateNo += key;
+    }
+
+    public bool CanClearPlate
+    {
+        get
+        {
+            if (CarPlateNo.Length > 0)
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+
+    public void ClearPlate()
+    {
+        CarPlateNo = string.Empty;
+    }
+
+    public bool CanBackspacePlate
+    {
+        get
+        {
+            if (CarPlateNo.Length > 0)
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+
+    public void BackspacePlate()
+    {
+        if (CarPlateNo.Length > 0)
+        {
+            CarPlateNo = CarPlateNo.Remove(CarPlateNo.Length - 1, 1);
+        }
+    }
+
+    public bool CanSendMsg
+    {
+        get
+        {
+            if (CarPlateNo.Length > 0)
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+
+    public string CarPlateNo
+    {
+        get => _carPlateNo;
+        set
+        {
+            if (string.Equals(_carPlateNo, value, StringComparison.Ordinal))
+                return;
+            _carPlateNo = value;
+            // The Can* guards derive from the plate length, so they are raised here to refresh
+            // button enabling on every change.
+            OnPropertyChanged("CanClearPlate");
+            OnPropertyChanged("CanBackspacePlate");
+            OnPropertyChanged("CanSendMsg");
+            OnPropertyChanged("CarPlateNo");
+        }
+    }
+
+    public void SendMsg()
+    {
+        // Message format is "Plate,<plate>,M".
+        var str = "Plate," + CarPlateNo + ",M";
+        var localByName = Process.GetProcessesByName("双髻鲨汽车衡称重软件");
+        // Does nothing when the weighing program is not running; only the first matching process
+        // receives the message.
+        if (localByName.Length != 0)
+        {
+            var mainWindowHandle = localByName[0].MainWindowHandle;
+            var bytes = Encoding.Default.GetBytes(str);
+            var length = bytes.Length;
+            COPYDATASTRUCT copydatastruct;
+            copydatastruct.dwData = IntPtr.Zero;
+            // Byte count plus one covers the terminating null the LPStr marshaller appends.
+            copydatastruct.cbData = length + 1;
+            copydatastruct.lpData = str;
+            SendMessage(mainWindowHandle, WM_COPYDATA, IntPtr.Zero, ref copydatastruct);
+        }
+    }
+
+    [DllImport("User32.dll", EntryPoint = "SendMessage")]
+    private static extern int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
+
+    /// <summary>
+    /// 74 is WM_COPYDATA (0x004A).
+    /// </summary>
+    private static readonly int WM_COPYDATA = 74;
+
+    public struct COPYDATASTRUCT
+    {
+        public IntPtr dwData;
+
+        public int cbData;
+
+        [MarshalAs(UnmanagedType.LPStr)]
+        public string lpData;
+    }
+}
