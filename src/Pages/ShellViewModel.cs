@@ -186,7 +186,11 @@ public class ShellViewModel : Screen
         if (localByName.Length != 0)
         {
             var mainWindowHandle = localByName[0].MainWindowHandle;
-            var bytes = Encoding.Default.GetBytes(str);
+            // The LPStr marshaller sends lpData in the system ANSI code page, so the bytes are
+            // counted in it too: code page 0 is that code page once the code-pages provider is
+            // registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            var bytes = Encoding.GetEncoding(0).GetBytes(str);
             var length = bytes.Length;
             COPYDATASTRUCT copydatastruct;
             copydatastruct.dwData = IntPtr.Zero;
