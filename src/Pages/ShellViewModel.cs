@@ -199,6 +199,11 @@ public class ShellViewModel : Screen
             copydatastruct.lpData = str;
             SendMessage(mainWindowHandle, WM_COPYDATA, IntPtr.Zero, ref copydatastruct);
         }
+
+        foreach (var process in localByName)
+        {
+            process.Dispose();
+        }
     }
 
     [DllImport("User32.dll", EntryPoint = "SendMessage")]
