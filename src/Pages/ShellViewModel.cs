@@ -179,28 +179,28 @@ public class ShellViewModel : Screen
     public void SendMsg()
     {
         // Message format is "Plate,<plate>,M".
-        var str = "Plate," + CarPlateNo + ",M";
-        var localByName = Process.GetProcessesByName("双髻鲨汽车衡称重软件");
+        var message = "Plate," + CarPlateNo + ",M";
+        var processes = Process.GetProcessesByName("双髻鲨汽车衡称重软件");
         // Does nothing when the weighing program is not running; only the first matching process
         // receives the message.
-        if (localByName.Length != 0)
+        if (processes.Length != 0)
         {
-            var mainWindowHandle = localByName[0].MainWindowHandle;
+            var mainWindowHandle = processes[0].MainWindowHandle;
             // The LPStr marshaller sends lpData in the system ANSI code page, so the bytes are
             // counted in it too: code page 0 is that code page once the code-pages provider is
             // registered.
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            var bytes = Encoding.GetEncoding(0).GetBytes(str);
+            var bytes = Encoding.GetEncoding(0).GetBytes(message);
             var length = bytes.Length;
-            COPYDATASTRUCT copydatastruct;
-            copydatastruct.dwData = IntPtr.Zero;
+            COPYDATASTRUCT copyData;
+            copyData.dwData = IntPtr.Zero;
             // Byte count plus one covers the terminating null the LPStr marshaller appends.
-            copydatastruct.cbData = length + 1;
-            copydatastruct.lpData = str;
-            SendMessage(mainWindowHandle, WM_COPYDATA, IntPtr.Zero, ref copydatastruct);
+            copyData.cbData = length + 1;
+            copyData.lpData = message;
+            SendMessage(mainWindowHandle, WM_COPYDATA, IntPtr.Zero, ref copyData);
         }
 
-        foreach (var process in localByName)
+        foreach (var process in processes)
         {
             process.Dispose();
         }
