@@ -191,11 +191,10 @@ public class ShellViewModel : Screen
             // registered.
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             var bytes = Encoding.GetEncoding(0).GetBytes(message);
-            var length = bytes.Length;
             COPYDATASTRUCT copyData;
             copyData.dwData = IntPtr.Zero;
             // Byte count plus one covers the terminating null the LPStr marshaller appends.
-            copyData.cbData = length + 1;
+            copyData.cbData = bytes.Length + 1;
             copyData.lpData = message;
             SendMessage(mainWindowHandle, WM_COPYDATA, IntPtr.Zero, ref copyData);
         }
