@@ -17,7 +17,6 @@ public class ShellViewModel : Screen
 
     private string ys3;
 
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     private string _carPlateNo = string.Empty;
 
     public string Ys1
